@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class CarStoreRotate : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+		
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		// Spins 50° per second around up, independent of frame rate.
+		transform.Rotate (UnityEngine.Vector3.up,UnityEngine.Time.deltaTime*50);
+	}
+}
