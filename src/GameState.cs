@@ -16,7 +16,9 @@ public class GameState
 		Pause,
 		UI,
 		SaveMe,
-		Tutorial
+		Tutorial,
+		Shop,
+		IN_ENTER_GAME
 	}
 
 	public static State preState;

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Slots in GameData.statistics: 0 distance, 1 play time, 2 Hide uses, 3 Nitro uses, 4 gold spent.
+/// Slots in GameData.statistics: 0 distance, 1 play time, 2 Hide uses, 3 DriveFog uses, 4 gold spent.
 /// Other item types are not counted.
 /// </summary>
 public class StatisticsSystem
@@ -28,7 +28,7 @@ public class StatisticsSystem
         {
             ++GameData.statistics[2];
         }
-        else if (itemType == (GameProp.Type.Nitro))
+        else if (itemType == (GameProp.Type.DriveFog))
         {
             ++GameData.statistics[3];
         }
