@@ -1,0 +1,24 @@
+using System;
+
+/// <summary>
+/// The console program: `--data DIR` sets where the saved data lives; then one command a line from
+/// standard input (see Host.Usage) until the input ends.
+/// </summary>
+public static class Program
+{
+    public static void Main(string[] args)
+    {
+        string data = System.IO.Path.Combine(Environment.CurrentDirectory, "data");
+        for (int i = 0; i + 1 < args.Length; i++)
+        {
+            if (args[i] == "--data") data = args[i + 1];
+        }
+        Host host = new Host(Console.Out);
+        host.Start(data);
+        string line;
+        while ((line = Console.ReadLine()) != null)
+        {
+            host.Run(line);
+        }
+    }
+}
