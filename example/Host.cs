@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 
 /// <summary>
@@ -22,6 +24,7 @@ public class Host
     public void Start(string dataDir)
     {
         EngineHost.Reset();
+        FreshStatics();
         Directory.CreateDirectory(dataDir);
         EngineHost.SetPersistentDataPath(dataDir);
         EngineHost.SetDataPath(Path.Combine(dataDir, "Data"));
@@ -29,6 +32,32 @@ public class Host
         Scene.Register();
         EngineHost.LoadLevel(0);
         Frames(1);
+    }
+
+    /// Each run is a new process for the game: its static fields go back to the values they had
+    /// before the first run (arrays copied). GameData is left alone: GameController reads it again
+    /// from the saved data at start-up.
+    static Dictionary<FieldInfo, object> initialStatics;
+    static void FreshStatics()
+    {
+        if (initialStatics == null)
+        {
+            initialStatics = new Dictionary<FieldInfo, object>();
+            foreach (Type t in typeof(GameController).Assembly.GetTypes())
+            {
+                if (t == typeof(GameData) || t.ContainsGenericParameters) continue;
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (!f.IsLiteral && !f.IsInitOnly) initialStatics[f] = Copy(f.GetValue(null));
+                }
+            }
+        }
+        foreach (KeyValuePair<FieldInfo, object> p in initialStatics) p.Key.SetValue(null, Copy(p.Value));
+    }
+
+    static object Copy(object v)
+    {
+        return v is Array ? ((Array)v).Clone() : v;
     }
 
     public void Frames(int n)
@@ -148,7 +177,7 @@ public class Host
             UIPlaying.score, UIPlaying.countCoins, GameData.goldAmounts));
         foreach (UILabel label in UnityEngine.Object.FindObjectsOfType<UILabel>())
         {
-            if (label.gameObject.activeInHierarchy && label.enabled)
+            if (label.enabled && label.alpha > 0f)
             {
                 Out.WriteLine("  " + label.gameObject.name + ": " + label.text.Replace("\n", "\\n"));
             }
@@ -156,7 +185,8 @@ public class Host
         string buttons = "";
         foreach (UIEventListener l in UnityEngine.Object.FindObjectsOfType<UIEventListener>())
         {
-            if (l.onClick != null) buttons += " " + l.gameObject.name;
+            UIButton b = l.GetComponent<UIButton>();
+            if (l.onClick != null && (b == null || b.isEnabled)) buttons += " " + l.gameObject.name;
         }
         Out.WriteLine("  buttons:" + buttons);
     }

@@ -133,12 +133,15 @@ public class GameController : MonoBehaviour {
 	{
 		stateBeforePause = GameState.state;
 		setState(GameState.State.Pause);
+		// Stops the clocks that do not look at the state: road distance, prop times, coroutines.
+		Time.timeScale = 0;
 		carCtrl.pause();
 		roadCtrl.pause();
 	}
 
 	public void resume()
 	{
+		Time.timeScale = 1;
 		carCtrl.resume();
 		roadCtrl.resume();
 		setState(stateBeforePause);

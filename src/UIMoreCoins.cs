@@ -5,12 +5,12 @@ using UnityEngine;
 /// </summary>
 public class UIMoreCoins : MonoBehaviour
 {
-    // Set while the window is shown: the store ignores Escape then, so only its buttons close it.
+    // Set while the window must not be left with Escape; nothing in it is pending after it shows or hides.
     public static bool isFreeze = false;
 
     public void onShow()
     {
-        isFreeze = true;
+        isFreeze = false;
     }
 
     public void onHide()

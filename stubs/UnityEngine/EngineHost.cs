@@ -121,8 +121,8 @@ namespace UnityEngine
         /// only good for Instantiate. One made by a level builder goes with its level; others stay.
         public static GameObject Prefab(GameObject g)
         {
-            if (g.transform.par != null) g.transform.SetParent(null, false);
             MarkAsset(g);
+            if (g.transform.par != null) g.transform.SetParent(null, false);
             if (!inLevel) g.keep = true;
             return g;
         }
