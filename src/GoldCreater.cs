@@ -22,9 +22,19 @@ public class GoldCreater : MonoBehaviour
 
 	/// <summary>
 	/// A row of goldCount coins, goldSpace apart, from startPos along +z, in lane kind % TrackNum.
+	/// No row is laid over coins still lying where it would go (in the tunnel RoadController asks
+	/// every frame), so rows follow one another.
 	/// </summary>
 	public void createGold(int kind, Vector3 startPos)
 	{
+		for (int i = 0; i < createdGolds.Count; i++)
+		{
+			float z = createdGolds[i].transform.position.z;
+			if (z > startPos.z - goldSpace && z < startPos.z + goldCount * goldSpace)
+			{
+				return;
+			}
+		}
 		float x = AiCreator.getLaneX(kind % X_Global.Instance.TrackNum);
 		for (int i = 0; i < goldCount; i++)
 		{

@@ -6,8 +6,15 @@ using UnityEngine;
 /// </summary>
 public class Magnet : MonoBehaviour
 {
+	/// <summary>
+	/// Ignored while the pickup is already out (in the tunnel RoadController asks every frame).
+	/// </summary>
 	public void show(float z)
 	{
+		if (gameObject.activeSelf)
+		{
+			return;
+		}
 		transform.position = new Vector3(AiCreator.getLaneX(Random.Range(0, X_Global.Instance.TrackNum)), transform.position.y, z);
 		gameObject.SetActive(true);
 	}

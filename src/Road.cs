@@ -13,6 +13,10 @@ public class Road : MonoBehaviour
     public GameObject tunnelDoor;
     public float PartLength;
     protected bool isShow;
+    // One step per frame shared by every road, so an outgoing road and the next one move alike
+    // even when the car's speed changes between their Updates.
+    private static float moveTime = -1.0f;
+    private static float moveStep;
 
     /// <summary>
     /// Centre of the part that would follow the last one: where the next road starts.
@@ -59,7 +63,12 @@ public class Road : MonoBehaviour
         {
             return;
         }
-        Vector3 move = new Vector3(0.0f, 0.0f, -CarController.carSpeed * MySmoothDeltaTime.deltaTime);
+        if (Time.time != Road.moveTime)
+        {
+            Road.moveTime = Time.time;
+            Road.moveStep = -CarController.carSpeed * MySmoothDeltaTime.deltaTime;
+        }
+        Vector3 move = new Vector3(0.0f, 0.0f, Road.moveStep);
         for (int i = 0; i < this.roadParts.Length; ++i)
         {
             if (this.roadParts[i].activeSelf)

@@ -17,11 +17,9 @@ public sealed class Game : IDisposable
     public readonly string Dir;
     readonly StringWriter output = new StringWriter(), log = new StringWriter();
 
-    public Game(params string[] saved) : this(null, saved) { }
-
-    public Game(string dir, params string[] saved)
+    public Game(params string[] saved)
     {
-        Dir = dir ?? Path.Combine(Path.GetTempPath(), "h7-" + Guid.NewGuid().ToString("N"));
+        Dir = Path.Combine(Path.GetTempPath(), "h7-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(Dir);
         if (saved.Length > 0)
             File.WriteAllLines(Path.Combine(Dir, "PlayerPrefs.txt"), Array.ConvertAll(saved, s =>

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using Xunit.Abstractions;
@@ -10,12 +11,15 @@ public class Scratch
     public void Explore()
     {
         using var g = new Game("first_in_game 0", "achivments_0 1", "item_2 50");
-        g.Race(quiet: true, toPlay: false); o.WriteLine(g.Screen()); g.Frames(100); o.WriteLine(g.Screen());
+        g.Race(quiet: true);
         g.Run("touch right");
-        for (int i = 0; i < 60; i++)
+        for (int i = 0; i < 40; i++)
         {
+            var sw = System.Diagnostics.Stopwatch.StartNew();
             g.Frames(30);
-            o.WriteLine($"{i} d={RoadController.distance:0} lvl={RoadController.countLevel} tun={RoadController.isInTunnel} st={GameState.state} v={CarController.carSpeed:0.0} gear={Game.Car.gearIndex} base={Game.Car.currentBaseSpeed:0.0} top={Game.Car.currentTopSpeed:0.0} ex={Game.Car.shiftUpExIndex}");
+            var act = EngineHost.ActiveObjects();
+            var golds = UnityEngine.Object.FindObjectsOfType<Gold>();
+            o.WriteLine($"{i} ms={sw.ElapsedMilliseconds} d={RoadController.distance:0} st={GameState.state} coins={UIPlaying.countCoins} active={act.Count} golds={golds.Length} gc={Game.Ctrl.roadCtrl.goldCreater.transform.childCount} z=" + string.Join(",", golds.Take(12).Select(x => x.transform.position.z.ToString("0"))));
         }
     }
 }

@@ -28,7 +28,6 @@ namespace UnityEngine
                 if (!g.destroyed && g.transform.par == null && !g.keep) DestroyNow(g);
             Sweep();
             Application.loadedLevel = index;
-            Time.levelStart = Time.now;
             inLevel = true;
             try { Build(build); }
             finally { inLevel = false; }
@@ -40,11 +39,9 @@ namespace UnityEngine
         public static void Step(float dt)
         {
             Time.frameCount++;
-            Time.unscaledDeltaTime = dt;
             Time.deltaTime = dt * Time.timeScale;
             Time.smoothDeltaTime = Time.frameCount == 1 ? Time.deltaTime : Time.smoothDeltaTime * 0.8f + Time.deltaTime * 0.2f;
             Time.now += Time.deltaTime;
-            Time.real += dt;
 
             for (bool any = true; any; )
             {
@@ -83,15 +80,15 @@ namespace UnityEngine
             Sweep();
             objects.Clear(); behaviours.Clear(); pendingAwake.Clear(); toDestroy.Clear(); pendingOps.Clear();
             levels.Clear(); resources.Clear();
-            pendingLevel = -1; building = inLevel = false; quit = false;
+            pendingLevel = -1; building = inLevel = false;
             touches.Clear(); keys.Clear(); prevKeys.Clear();
             mouseButtons = new bool[3]; prevMouse = new bool[3];
             acceleration = mousePosition = Vector3.zero;
-            Time.now = Time.real = Time.levelStart = 0;
-            Time.deltaTime = Time.unscaledDeltaTime = Time.smoothDeltaTime = 0;
+            Time.now = 0;
+            Time.deltaTime = Time.smoothDeltaTime = 0;
             Time.frameCount = 0; Time.timeScale = 1f;
             Application.loadedLevel = 0;
-            Random.InitState(0);
+            Random.rng = new System.Random(0);
             Physics.ignore = new bool[32, 32];
             Physics.touching.Clear();
             RenderSettings.skybox = null;
@@ -115,8 +112,6 @@ namespace UnityEngine
         public static void SetDataPath(string path) { Application.data = path; }
         /// Where Debug.Log and friends write (standard error by default; TextWriter.Null to silence).
         public static TextWriter log = Console.Error;
-        /// Set by Application.Quit().
-        public static bool quit;
         /// Makes a GameObject tree an asset, like a prefab: out of the scene (no messages, not found),
         /// only good for Instantiate. One made by a level builder goes with its level; others stay.
         public static GameObject Prefab(GameObject g)
@@ -141,8 +136,6 @@ namespace UnityEngine
         }
         /// Every scene object active in the hierarchy, in creation order (e.g. to find one by name).
         public static List<GameObject> ActiveObjects() { return objects.FindAll(g => g.activeInHierarchy); }
-        /// Sends a message (like Unity's SendMessage) to every MonoBehaviour on the object.
-        public static void SendMessage(GameObject g, string message, object arg) { SendAll(g, message, arg); }
 
         // ---- engine internals ----
         internal static List<GameObject> objects = new List<GameObject>();

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: the object model (Object, GameObject, Component, Behaviour,
-// MonoBehaviour), Instantiate/Destroy, coroutines and the script attributes.
+// MonoBehaviour), Instantiate/Destroy and coroutines.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -36,35 +36,31 @@ namespace UnityEngine
             return o;
         }
 
-        public static Object Instantiate(Object original) { return Cloner.Clone(original, null, null); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Cloner.Clone(original, position, rotation); }
-        public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Clone(original, null, null); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Cloner.Clone(original, position, rotation); }
+        public static Object Instantiate(Object original) { return Cloner.Clone(original); }
+        public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Clone(original); }
 
         /// Destroyed at the end of the frame.
         public static void Destroy(Object obj) { if (obj) EngineHost.toDestroy.Add(obj); }
-        public static void DestroyImmediate(Object obj) { EngineHost.DestroyNow(obj); EngineHost.Sweep(); }
         public static void DontDestroyOnLoad(Object obj)
         {
             GameObject g = obj as GameObject ?? (obj is Component ? ((Component)obj).gameObject : null);
             if (g != null) g.transform.root.gameObject.keep = true;
         }
 
-        public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-        public static Object FindObjectOfType(Type type)
+        public static T FindObjectOfType<T>() where T : Object
         {
-            Object[] all = FindObjectsOfType(type);
+            T[] all = FindObjectsOfType<T>();
             return all.Length > 0 ? all[0] : null;
         }
-        public static T[] FindObjectsOfType<T>() where T : Object { return Array.ConvertAll(FindObjectsOfType(typeof(T)), o => (T)o); }
-        public static Object[] FindObjectsOfType(Type type)
+        /// Components (or objects) of that type on objects active in the hierarchy.
+        public static T[] FindObjectsOfType<T>() where T : Object
         {
-            List<Object> found = new List<Object>();
+            List<T> found = new List<T>();
             foreach (GameObject g in EngineHost.objects.ToArray())
             {
                 if (!g.activeInHierarchy) continue;
-                if (type.IsInstanceOfType(g)) found.Add(g);
-                foreach (Component c in g.comps) if (type.IsInstanceOfType(c) && !c.destroyed) found.Add(c);
+                if (g is T) found.Add(g as T);
+                foreach (Component c in g.comps) if (c is T && !c.destroyed) found.Add(c as T);
             }
             return found.ToArray();
         }
@@ -79,7 +75,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             this.name = name;
@@ -96,7 +91,6 @@ namespace UnityEngine
             get { return !asset && !destroyed && self && (tr.par == null || tr.par.go.activeInHierarchy); }
         }
         public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
-        public bool CompareTag(string t) { return tag == t; }
 
         public void SetActive(bool value)
         {
@@ -113,45 +107,36 @@ namespace UnityEngine
             if (c is MonoBehaviour) EngineHost.behaviours.Add((MonoBehaviour)c);
         }
 
-        public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
-        public Component AddComponent(Type type)
+        public T AddComponent<T>() where T : Component
         {
-            Component c = (Component)Activator.CreateInstance(type, true);
+            T c = (T)Activator.CreateInstance(typeof(T), true);
             Attach(c);
-            if (c is MonoBehaviour && activeInHierarchy) EngineHost.Wake((MonoBehaviour)c);
+            if (c is MonoBehaviour && activeInHierarchy) EngineHost.Wake(c as MonoBehaviour);
             return c;
         }
 
-        public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
-        public Component GetComponent(Type type)
+        public T GetComponent<T>()
         {
-            foreach (Component c in comps) if (type.IsInstanceOfType(c)) return c;
-            return null;
+            foreach (Component c in comps) if (c is T) return (T)(object)c;
+            return default(T);
         }
-        public T[] GetComponents<T>()
+        /// Depth first, on objects active in the hierarchy only.
+        public T GetComponentInChildren<T>()
         {
-            List<T> l = new List<T>();
-            foreach (Component c in comps) if (c is T) l.Add((T)(object)c);
-            return l.ToArray();
-        }
-        public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
-        public T GetComponentInChildren<T>(bool includeInactive)
-        {
-            T[] all = GetComponentsInChildren<T>(includeInactive);
+            T[] all = GetComponentsInChildren<T>();
             return all.Length > 0 ? all[0] : default(T);
         }
-        public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive)
+        public T[] GetComponentsInChildren<T>()
         {
             List<T> l = new List<T>();
-            Collect(tr, includeInactive, l);
+            Collect(tr, l);
             return l.ToArray();
         }
-        static void Collect<T>(Transform t, bool inactive, List<T> l)
+        static void Collect<T>(Transform t, List<T> l)
         {
-            if (!inactive && !t.go.activeInHierarchy) return;
+            if (!t.go.activeInHierarchy) return;
             foreach (Component c in t.go.comps) if (c is T) l.Add((T)(object)c);
-            foreach (Transform k in t.kids) Collect(k, inactive, l);
+            foreach (Transform k in t.kids) Collect(k, l);
         }
         public T GetComponentInParent<T>()
         {
@@ -162,22 +147,6 @@ namespace UnityEngine
             }
             return default(T);
         }
-
-        public static GameObject Find(string name)
-        {
-            foreach (GameObject g in EngineHost.objects) if (g.name == name && g.activeInHierarchy) return g;
-            return null;
-        }
-        public static GameObject FindWithTag(string tag)
-        {
-            foreach (GameObject g in EngineHost.objects) if (g.tag == tag && g.activeInHierarchy) return g;
-            return null;
-        }
-        public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            return EngineHost.objects.FindAll(g => g.tag == tag && g.activeInHierarchy).ToArray();
-        }
     }
 
     public class Component : Object
@@ -187,16 +156,10 @@ namespace UnityEngine
         public Transform transform { get { return go.transform; } }
         public string tag { get { return go.tag; } set { go.tag = value; } }
         public override string name { get { return go.name; } set { go.name = value; } }
-        public bool CompareTag(string t) { return go.tag == t; }
 
         public T GetComponent<T>() { return go.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return go.GetComponent(type); }
-        public T[] GetComponents<T>() { return go.GetComponents<T>(); }
         public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
-        public T GetComponentInChildren<T>(bool includeInactive) { return go.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive) { return go.GetComponentsInChildren<T>(includeInactive); }
-        public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
 
         /// Resets engine-held state in a fresh clone made by Instantiate.
         internal virtual void OnCloned() { }
@@ -217,7 +180,7 @@ namespace UnityEngine
                     EngineHost.Send(mb, value ? "OnEnable" : "OnDisable", null);
             }
         }
-        public bool isActiveAndEnabled { get { return en && !destroyed && go.activeInHierarchy; } }
+        internal bool isActiveAndEnabled { get { return en && !destroyed && go.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour
@@ -254,29 +217,18 @@ namespace UnityEngine
             Routine r = new Routine { method = methodName };
             r.handle = new Coroutine { r = r };
             r.stack.Push(e);
-            r.root = e;
             routines.Add(r);
             EngineHost.Advance(r);
             return r.handle;
         }
         public void StopCoroutine(string methodName) { foreach (Routine r in routines) if (r.method == methodName) r.done = true; }
-        public void StopCoroutine(IEnumerator routine) { foreach (Routine r in routines) if (r.stack.Count > 0 && r.root == routine) r.done = true; }
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.r.done = true; }
-        public void StopAllCoroutines() { foreach (Routine r in routines) r.done = true; }
-
-        public void Invoke(string methodName, float time) { StartCoroutine(Later(methodName, time)); }
-        IEnumerator Later(string methodName, float time)
-        {
-            yield return new WaitForSeconds(time);
-            EngineHost.Send(this, methodName, null);
-        }
+        internal void StopAllCoroutines() { foreach (Routine r in routines) r.done = true; }
     }
 
     /// A running coroutine: a stack of enumerators (nested ones on top) and what it waits for.
     internal class Routine
     {
         public Stack<IEnumerator> stack = new Stack<IEnumerator>();
-        public IEnumerator root;
         public string method;
         public object wait;
         public double until;
@@ -292,25 +244,15 @@ namespace UnityEngine
         internal float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone;
-        public float progress { get { return isDone ? 1f : 0f; } }
-        public bool allowSceneActivation = true;
     }
-
-    [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-    public sealed class RequireComponent : Attribute { public RequireComponent(Type type) { } }
-    public sealed class ExecuteInEditMode : Attribute { }
-    public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
 
     /// Instantiate: clones an object tree, re-pointing every reference into the source tree at the copy.
     static class Cloner
     {
-        internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
+        internal static Object Clone(Object original)
         {
             GameObject src = original as GameObject ?? (original is Component ? ((Component)original).gameObject : null);
             if (src == null) return original.CloneAsset();
@@ -319,8 +261,6 @@ namespace UnityEngine
             root.name = src.name + "(Clone)";
             foreach (KeyValuePair<Object, Object> p in map)
                 if (p.Value is Component && !(p.Value is Transform)) CopyFields((Component)p.Key, (Component)p.Value, map);
-            if (position.HasValue) root.transform.position = position.Value;
-            if (rotation.HasValue) root.transform.rotation = rotation.Value;
             foreach (KeyValuePair<GameObject, bool> p in EngineHost.Snap(root))
                 if (p.Key.activeInHierarchy) EngineHost.Activate(p.Key);
             return map[original];

@@ -10,19 +10,15 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public Vector3 velocity, angularVelocity;
-        public bool useGravity = true, isKinematic, freezeRotation;
-        public float mass = 1f, drag, angularDrag = 0.05f;
+        public bool useGravity = true, isKinematic;
 
-        public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
-        public void AddForce(Vector3 force, ForceMode mode)
+        /// A unit mass: Force and Acceleration act for one physics step (0.02 s), Impulse and
+        /// VelocityChange at once.
+        void AddForce(Vector3 force, ForceMode mode)
         {
-            if (mode == ForceMode.Force) force = force / mass * Time.fixedDeltaTime;
-            else if (mode == ForceMode.Acceleration) force = force * Time.fixedDeltaTime;
-            else if (mode == ForceMode.Impulse) force = force / mass;
+            if (mode == ForceMode.Force || mode == ForceMode.Acceleration) force = force * Time.fixedDeltaTime;
             velocity += force;
         }
-        public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius) { AddExplosionForce(explosionForce, explosionPosition, explosionRadius, 0, ForceMode.Force); }
-        public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier) { AddExplosionForce(explosionForce, explosionPosition, explosionRadius, upwardsModifier, ForceMode.Force); }
         /// Pushes away from the explosion (moved down by upwardsModifier), fading linearly to 0 at the radius.
         public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier, ForceMode mode)
         {
@@ -33,7 +29,6 @@ namespace UnityEngine
             Vector3 dir = (body - (explosionPosition - Vector3.up * upwardsModifier)).normalized;
             AddForce(dir * (explosionForce * fade), mode);
         }
-        public void MovePosition(Vector3 position) { transform.position = position; }
     }
 
     public class Collider : Component
@@ -42,7 +37,7 @@ namespace UnityEngine
         internal int id = ++ids;
         public bool enabled = true, isTrigger;
         public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
-        public Rigidbody attachedRigidbody
+        internal Rigidbody attachedRigidbody
         {
             get
             {
@@ -73,12 +68,10 @@ namespace UnityEngine
 
     public class Collision
     {
-        public Collider collider { get; internal set; }
-        public Rigidbody rigidbody { get; internal set; }
-        public Vector3 relativeVelocity { get; internal set; }
+        internal Collider collider;
+        internal Rigidbody rigidbody;
         /// The body's object if the collider has one, else the collider's, as in Unity.
         public GameObject gameObject { get { return rigidbody != null ? rigidbody.gameObject : collider.gameObject; } }
-        public Transform transform { get { return gameObject.transform; } }
     }
 
     public static class LayerMask
@@ -101,14 +94,12 @@ namespace UnityEngine
         internal static bool[,] ignore = new bool[32, 32];
         internal static HashSet<long> touching = new HashSet<long>();
 
-        public static void IgnoreLayerCollision(int layer1, int layer2) { IgnoreLayerCollision(layer1, layer2, true); }
         public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore)
         {
             if (layer1 < 0 || layer2 < 0) return;
             Physics.ignore[layer1, layer2] = ignore;
             Physics.ignore[layer2, layer1] = ignore;
         }
-        public static bool GetIgnoreLayerCollision(int layer1, int layer2) { return ignore[layer1, layer2]; }
 
         /// One frame: bodies move, then new overlaps send their messages.
         internal static void Step(float dt)
@@ -151,9 +142,8 @@ namespace UnityEngine
                     }
                     else
                     {
-                        Vector3 va = ra != null ? ra.velocity : Vector3.zero, vb = rb != null ? rb.velocity : Vector3.zero;
-                        Deliver(a, "OnCollisionEnter", new Collision { collider = b, rigidbody = rb, relativeVelocity = vb - va });
-                        Deliver(b, "OnCollisionEnter", new Collision { collider = a, rigidbody = ra, relativeVelocity = va - vb });
+                        Deliver(a, "OnCollisionEnter", new Collision { collider = b, rigidbody = rb });
+                        Deliver(b, "OnCollisionEnter", new Collision { collider = a, rigidbody = ra });
                     }
                 }
             touching = now;

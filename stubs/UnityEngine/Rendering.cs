@@ -19,7 +19,7 @@ namespace UnityEngine
         Dictionary<string, Color> colors = new Dictionary<string, Color>();
         public Shader shader;
         public Texture mainTexture;
-        public Vector2 mainTextureOffset, mainTextureScale = Vector2.one;
+        public Vector2 mainTextureOffset;
         public Material(Shader shader) { this.shader = shader; }
         public Material(Material source)
         {
@@ -27,10 +27,8 @@ namespace UnityEngine
             shader = source.shader;
             mainTexture = source.mainTexture;
             mainTextureOffset = source.mainTextureOffset;
-            mainTextureScale = source.mainTextureScale;
             colors = new Dictionary<string, Color>(source.colors);
         }
-        public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
         public void SetColor(string propertyName, Color color) { colors[propertyName] = color; }
         public Color GetColor(string propertyName) { Color c; return colors.TryGetValue(propertyName, out c) ? c : Color.white; }
         internal override Object CloneAsset() { return new Material(this) { name = name + "(Clone)" }; }
@@ -72,8 +70,6 @@ namespace UnityEngine
         public virtual int height { get; set; }
     }
 
-    public enum TextureFormat { Alpha8, RGB24, RGBA32, ARGB32 }
-
     public class Texture2D : Texture
     {
         Color[] pixels;
@@ -83,15 +79,11 @@ namespace UnityEngine
             this.height = height;
             pixels = new Color[width * height];
         }
-        public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
 
         /// Row by row from the bottom, as Unity keeps them.
         public Color[] GetPixels() { return (Color[])pixels.Clone(); }
         public void SetPixels(Color[] colors) { pixels = (Color[])colors.Clone(); }
-        public Color GetPixel(int x, int y) { return pixels[y * width + x]; }
-        public void SetPixel(int x, int y, Color color) { pixels[y * width + x] = color; }
-        public void Apply() { }
-        public void Resize(int width, int height) { this.width = width; this.height = height; pixels = new Color[width * height]; }
+        void Resize(int width, int height) { this.width = width; this.height = height; pixels = new Color[width * height]; }
         internal override Object CloneAsset() { Texture2D t = (Texture2D)base.CloneAsset(); t.pixels = (Color[])pixels.Clone(); return t; }
 
         /// Packs the textures in rows into the smallest power-of-two atlas that holds them (no
@@ -186,53 +178,33 @@ namespace UnityEngine
     {
         public Texture texture;
         public Rect pixelInset;
-        public Color color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
     }
 
     public static class GUI
     {
-        public static Color color = Color.white;
-        public static int depth;
         public static void DrawTexture(Rect position, Texture image) { }
-        public static void Label(Rect position, string text) { }
-        public static void Box(Rect position, string text) { }
-        public static bool Button(Rect position, string text) { return false; }
     }
 
     public static class GUIUtility
     {
         public static void RotateAroundPivot(float angle, Vector2 pivotPoint) { }
-        public static void ScaleAroundPivot(Vector2 scale, Vector2 pivotPoint) { }
     }
-
-    public enum LightType { Spot, Directional, Point }
 
     public class Light : Behaviour
     {
-        public float intensity = 1f, range = 10f;
-        public Color color = Color.white;
-        public LightType type = LightType.Point;
+        public float intensity = 1f;
     }
 
     public static class RenderSettings
     {
         public static Material skybox;
         public static float ambientIntensity = 1f;
-        public static Color fogColor = Color.gray, ambientLight = Color.gray;
-        public static bool fog;
-        public static float fogDensity = 0.01f, fogStartDistance, fogEndDistance = 300f;
+        public static Color fogColor = Color.gray;
     }
 
     public class ParticleSystem : Component
     {
-        bool playing;
-        public float startSize = 1f, startSpeed = 5f, startLifetime = 5f;
-        public Color startColor = Color.white;
-        public bool loop = true;
-        public bool isPlaying { get { return playing; } }
-        public void Play() { playing = true; }
-        public void Stop() { playing = false; }
-        public void Clear() { }
+        public float startSize = 1f;
     }
 
     public class ParticleSystemRenderer : Renderer
@@ -279,10 +251,6 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         public RuntimeAnimatorController runtimeAnimatorController;
-        public float speed = 1f;
-        public string playing;
-        public void Play(string stateName) { playing = stateName; }
-        public void SetTrigger(string name) { playing = name; }
     }
 
     [Serializable]
@@ -292,52 +260,20 @@ namespace UnityEngine
         public Keyframe(float time, float value) { this.time = time; this.value = value; }
     }
 
-    /// Linear between its keys.
     [Serializable]
     public class AnimationCurve
     {
         public Keyframe[] keys;
         public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
-        public float Evaluate(float time)
-        {
-            if (keys.Length == 0) return 0;
-            if (time <= keys[0].time) return keys[0].value;
-            for (int i = 1; i < keys.Length; i++)
-                if (time <= keys[i].time)
-                    return Mathf.Lerp(keys[i - 1].value, keys[i].value, (time - keys[i - 1].time) / (keys[i].time - keys[i - 1].time));
-            return keys[keys.Length - 1].value;
-        }
     }
 
-    public class AudioClip : Object
-    {
-        public float length;
-    }
-
-    /// A sound device: records that it plays (until Stop, or until a non-looping clip of known length ends).
+    /// A sound device: records that it plays, until Stop.
     public class AudioSource : Behaviour
     {
-        bool playing;
-        double startedAt;
-        public AudioClip clip;
-        public bool loop, mute, playOnAwake = true;
-        public float volume = 1f, pitch = 1f;
-        public int playCount;
-        public bool isPlaying
-        {
-            get { return playing && (loop || clip == null || clip.length <= 0 || Time.now - startedAt < clip.length); }
-        }
-        public void Play() { playing = true; startedAt = Time.now; playCount++; }
-        public void Stop() { playing = false; }
-        public void Pause() { playing = false; }
-        public void PlayOneShot(AudioClip clip) { playCount++; }
-        public void PlayOneShot(AudioClip clip, float volumeScale) { playCount++; }
+        public bool isPlaying { get; private set; }
+        public void Play() { isPlaying = true; }
+        public void Stop() { isPlaying = false; }
     }
 
-    public class Camera : Behaviour
-    {
-        public static Camera main { get { return Object.FindObjectOfType<Camera>(); } }
-        public float fieldOfView = 60f;
-        public Color backgroundColor = Color.black;
-    }
+    public class Camera : Behaviour { }
 }
