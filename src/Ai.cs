@@ -671,6 +671,7 @@ public class Ai : MonoBehaviour {
                         tailLight_R.enabled = false;
                     }
 
+                    onSteeringEnd();
                     steeringType = SteeringType.Null;
                     steeringVariable = 0;
                     isWaitOver = false;

@@ -122,6 +122,8 @@ public sealed class Game : IDisposable
 
     public void Dispose()
     {
+        EngineHost.log = Console.Error;
+        try { Directory.Delete(Dir, true); } catch (IOException) { }
         Assert.DoesNotContain("Exception", log.ToString());
     }
 }
