@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -37,16 +36,6 @@ public sealed class Game : IDisposable
 
     void Start()
     {
-        typeof(GameController).GetField("hasInitData", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
-        typeof(AchievementsSystem).GetField("progress", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new float[AchievementsSystem.achievementsContents.Length]);
-        GameController.enterMode = GameController.EnterMode.Menu;
-        GameState.state = GameState.preState = GameState.State.Null;
-        AiCreator.limitLane = -1;
-        AiCreator.isTwoLanes = false;
-        CarController.carSpeed = RoadController.distance = 0;
-        UIPlaying.score = UIPlaying.countCoins = 0;
-        Car.sensitivityFactor = 1;
-        UIMoreCoins.isFreeze = false;
         Android.AndroidPlatform.isFeatureViewHidden = false;
         EngineHost.log = log;
         Host = new Host(output);
