@@ -441,6 +441,7 @@ public class Ai : MonoBehaviour {
         aiSteeringHelper = null;
         aiState = State_Normal;
         steeringVariable = 0;
+        AnimationIsPlaying = false; AnimationDirection = 0; AnimatonContinueTime = 0;
         originPos = transform.position;
         aiOriginSpeed = aiSpeed;
 

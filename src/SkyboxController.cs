@@ -39,6 +39,7 @@ public class SkyboxController : MonoBehaviour {
             RenderSettings.ambientIntensity = 0.1f;
             RenderSettings.fogColor = nightfogcolor;
             pointLight.GetComponent<Light>().intensity = 2;
+            NotifyCar(false);
 		} else {
 			RenderSettings.skybox = Day;
             RenderSettings.ambientIntensity = 1f;
