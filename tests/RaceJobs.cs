@@ -128,6 +128,11 @@ public class RaceJobs
         Assert.Equal(0, UIPlaying.score % 10);
         // Some cars change lanes on the way.
         Assert.True(g.Until(() => ai.createdAis.Any(a => a.steeringVariable != 0), 600));
+        // A car pooled mid move (as a tunnel does) comes back able to change lanes.
+        Ai moving = ai.createdAis.First(a => a.steeringVariable != 0);
+        ai.onTunnelEnter();
+        Assert.True(g.Until(() => ai.createdAis.Contains(moving) && moving.forceSteering(Ai.SteeringType.Left), 900));
+        Assert.True(g.Until(() => moving.steeringVariable != 0, 60));
     }
 
     [Fact]

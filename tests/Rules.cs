@@ -244,6 +244,7 @@ public class Rules
             Assert.Same(c[1] == 1 ? sky.Night : sky.Day, RenderSettings.skybox);
             Assert.Equal(c[2], RenderSettings.ambientIntensity, 0.001f);
             Assert.Equal(c[3], sky.pointLight.GetComponent<Light>().intensity, 0.001f);
+            Assert.Equal(c[1] == 1 ? 0f : 0.5f, Game.Car.light.intensity); // the in-car light follows, also from the start
             if (c[0] == 420) Assert.Equal(sky.daycolorEnd, sky.Day.GetColor("_Tint"));
             if (c[0] == 1140) Assert.Equal(sky.nighcolorEnd, sky.Night.GetColor("_Tint"));
         }
