@@ -18,7 +18,7 @@ public sealed class Game : IDisposable
 
     public Game(params string[] saved)
     {
-        Dir = Path.Combine(Path.GetTempPath(), "h7-" + Guid.NewGuid().ToString("N"));
+        Dir = Path.Combine(Path.GetTempPath(), "race-test-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(Dir);
         if (saved.Length > 0)
             File.WriteAllLines(Path.Combine(Dir, "PlayerPrefs.txt"), Array.ConvertAll(saved, s =>
