@@ -9,7 +9,6 @@ public class Lane
 
     public static bool isInLane(int lane, float x)
     {
-        float centre = (lane - (X_Global.Instance.TrackNum - 1) / 2f) * Width;
-        return Mathf.Abs(x - centre) <= Width * 0.5f;
+        return Mathf.Abs(x - AiCreator.getLaneX(lane)) <= Width * 0.5f;
     }
 }
