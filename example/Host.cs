@@ -81,6 +81,17 @@ public class Host
         return EngineHost.ActiveObjects().Find(g => g.name == name);
     }
 
+    /// Runs every command line of the input; when it ends, the player leaves the app.
+    public void RunInput(TextReader input)
+    {
+        string line;
+        while ((line = input.ReadLine()) != null)
+        {
+            Run(line);
+        }
+        EngineHost.LeaveApp();
+    }
+
     /// Runs one command line; false when it is not understood.
     public bool Run(string line)
     {

@@ -2,7 +2,7 @@ using System;
 
 /// <summary>
 /// The console program: `--data DIR` sets where the saved data lives; then one command a line from
-/// standard input (see Host.Usage) until the input ends.
+/// standard input (see Host.Usage) until the input ends, when the player leaves the app.
 /// </summary>
 public static class Program
 {
@@ -15,10 +15,6 @@ public static class Program
         }
         Host host = new Host(Console.Out);
         host.Start(data);
-        string line;
-        while ((line = Console.ReadLine()) != null)
-        {
-            host.Run(line);
-        }
+        host.RunInput(Console.In);
     }
 }

@@ -54,18 +54,24 @@ public class StoreJobs
     [Fact]
     public void J03_StoreBuysItemsThatTheRaceThenHolds()
     {
-        using var g = new Game(Played, "achivments_0 1", "gold_amounts 1000");
+        using var g = new Game(Played, "achivments_0 1", "gold_amounts 1500");
         g.Run("click btStore", "click btItems");
         Assert.Equal("Clear up one fog.\n[SINGLE USE]", Game.Label("itemsDescribe0"));
         g.Run("click btBuyFog", "click btBuyFog");
         Assert.Equal("2", Game.Label("itemsCount0"));
-        Assert.Equal("0", Game.Label("coinsNum"));
+        Assert.Equal("500", Game.Label("coinsNum"));
         Assert.Equal(2, Game.Props.getPropAmounts(GameProp.Type.DriveFog));
         g.Run("click btCars", "click btBack");
         g.Restart();
         Assert.Equal(2, GameData.ownedItems[0]);
+        // The input ends while the store is open: the app is left, and the purchase is kept.
+        g.Host.RunInput(new System.IO.StringReader("click btStore\nclick btItems\nclick btBuyFog"));
+        g.Restart();
+        Assert.Equal(3, GameData.ownedItems[0]);
+        Assert.Equal(0, GameData.goldAmounts);
+        Assert.Contains("statistics_4\tint\t500", g.Saved);
         g.Race(true);
-        Assert.Equal("2", Game.Label("driveFogCount"));
+        Assert.Equal("3", Game.Label("driveFogCount"));
         Assert.Equal("0", Game.Label("hideCount"));
     }
 

@@ -73,6 +73,13 @@ namespace UnityEngine
             prevKeys = new HashSet<KeyCode>(keys);
             prevMouse = (bool[])mouseButtons.Clone();
         }
+        /// The player leaves the app (Android's Home key): OnApplicationFocus(false), then
+        /// OnApplicationPause(true), to the enabled behaviours of active objects.
+        public static void LeaveApp()
+        {
+            foreach (MonoBehaviour b in behaviours.ToArray()) if (b.awoken && b.isActiveAndEnabled) Send(b, "OnApplicationFocus", false);
+            foreach (MonoBehaviour b in behaviours.ToArray()) if (b.awoken && b.isActiveAndEnabled) Send(b, "OnApplicationPause", true);
+        }
         /// Destroys every object, clears levels, resources, input and time, for a fresh run.
         public static void Reset()
         {
