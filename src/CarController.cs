@@ -47,11 +47,11 @@ public class CarController : MonoBehaviour {
 		{
 			if(isDay)
 			{
-				currentCar.OpenIncarLight();
+				currentCar.CloseIncarLight();
 			}
 			else
 			{
-				currentCar.CloseIncarLight();
+				currentCar.OpenIncarLight();
 			}
 		}
 	}

@@ -23,8 +23,12 @@ public class EmptyScene : MonoBehaviour {
 			LoadNextLevel();
 		}
 	}
+	private bool isLoading;
 	private void LoadNextLevel()
 	{
+		// Start and the tick message both ask; the next level loads once.
+		if (isLoading) return;
+		isLoading = true;
 		if (GameController.currentLevel == 0)
 		{
 			UnityEngine.Debug.Log("++++ Do Load Level 1");

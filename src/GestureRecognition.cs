@@ -41,7 +41,7 @@ public class GestureRecognition : MonoBehaviour
 						touch0Pos = touch0.position;
 						isPossibleHit = true;
 						beganPos = touch0Pos;
-						isMove = true;
+						isMove = false;
 						isEnter = true;
 					}
 					else if(touch0.phase == TouchPhase.Moved)

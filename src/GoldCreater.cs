@@ -22,8 +22,7 @@ public class GoldCreater : MonoBehaviour
 
 	/// <summary>
 	/// A row of goldCount coins, goldSpace apart, from startPos along +z, in lane kind % TrackNum.
-	/// No row is laid over coins still lying where it would go (in the tunnel RoadController asks
-	/// every frame), so rows follow one another.
+	/// No row is laid over coins still lying where it would go, so rows follow one another.
 	/// </summary>
 	public void createGold(int kind, Vector3 startPos)
 	{

@@ -207,13 +207,15 @@ public class RoadController : MonoBehaviour
                     }
                 }
             }
-            if (RoadController.distance > this.getSwitchDistance(RoadController.countLevel))
+            // Without tunnels the level ends here, once: switchRoad does this when tunnels are on.
+            if (!X_Global.Instance.IsInTunnel && RoadController.distance > this.getSwitchDistance(RoadController.countLevel))
             {
                 this.gameCtrl.aiCtrl.aiCreator.changeDifficultByDistance();
                 this.gameCtrl.carCtrl.shiftUp();
                 // Moves the coin threshold back to the current switch distance and clears the
                 // latch, so a fresh coin roll happens at the level boundary.
                 ReplaceSwitchRoad();
+                ++RoadController.countLevel;
             }
 
         }

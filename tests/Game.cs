@@ -107,6 +107,7 @@ public sealed class Game : IDisposable
     public static UIStore Store { get { return Ctrl.uiCtrl.uiMainMenu.uiStore; } }
     public static GameObject Find(string name) { return Host.Find(name); }
     public static string Label(string name) { return Find(name).GetComponent<UILabel>().text; }
+    public string Log { get { return log.ToString(); } }
     public string Saved { get { return File.ReadAllText(Path.Combine(Dir, "PlayerPrefs.txt")); } }
 
     public void Dispose()

@@ -278,11 +278,11 @@ public class RaceJobs
         Light carLight = Game.Car.light;
         Assert.Equal("18:56", Game.Label("timeLabel"));
         Assert.Same(sky.Day, RenderSettings.skybox);
-        Assert.Equal(0.5f, carLight.intensity);
+        Assert.Equal(0f, carLight.intensity);
         Assert.True(g.Until(() => UIPlaying.CurrentMoment > 1140.05f, 200));
         g.Frames(1);
         Assert.Same(sky.Night, RenderSettings.skybox);
-        Assert.Equal(0f, carLight.intensity);
+        Assert.Equal(0.5f, carLight.intensity);
         Assert.Equal(0.55f, RenderSettings.ambientIntensity, 0.01f);
         Assert.Equal("19:00", Game.Label("timeLabel"));
     }
@@ -346,6 +346,7 @@ public class RaceJobs
         Assert.NotNull(UnityEngine.Object.FindObjectOfType<EmptyScene>());
         g.Frames(1);
         Assert.Equal(0, Application.loadedLevel);
+        Assert.Single(g.Log.Split('\n'), l => l.StartsWith("++++ Do Load Level 0")); // loaded once, not again on the tick
         g.Frames(1);
         Assert.Equal(0, GameController.currentLevel);
         Assert.Same(global, X_Global.Instance);

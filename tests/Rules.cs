@@ -222,14 +222,24 @@ public class Rules
         float[] ends = { 1000, 2 * 1500 + 300, 3 * 1500 + 2 * 300 };
         for (int level = 1; level <= 3; level++)
         {
-            float baseSpeed = Game.Car.currentBaseSpeed;
             Assert.True(g.Until(() => RoadController.isInTunnel, 3000));
             Assert.InRange(RoadController.distance, ends[level - 1], ends[level - 1] + 6);
             Assert.True(g.Until(() => !RoadController.isInTunnel, 300));
             Assert.InRange(RoadController.distance, ends[level - 1] + 300, ends[level - 1] + 306);
             Assert.Equal(level + 1, RoadController.countLevel);
-            Assert.True(Game.Car.currentBaseSpeed > baseSpeed);
+            Assert.True(g.Until(() => Game.Car.gearIndex == level, 60)); // one gear a level, none on the way through the tunnel
         }
+
+        // Without tunnels the level ends at the same distance, once.
+        using var off = new Game(Played);
+        off.Race(true);
+        X_Global.Instance.IsInTunnel = false;
+        off.Run("touch right");
+        Assert.True(off.Until(() => RoadController.countLevel == 2, 900));
+        Assert.InRange(RoadController.distance, 1000, 1006);
+        off.Seconds(5);
+        Assert.Equal(2, RoadController.countLevel);
+        Assert.Equal(1, Game.Car.gearIndex);
     }
 
     [Fact]
@@ -244,7 +254,7 @@ public class Rules
             Assert.Same(c[1] == 1 ? sky.Night : sky.Day, RenderSettings.skybox);
             Assert.Equal(c[2], RenderSettings.ambientIntensity, 0.001f);
             Assert.Equal(c[3], sky.pointLight.GetComponent<Light>().intensity, 0.001f);
-            Assert.Equal(c[1] == 1 ? 0f : 0.5f, Game.Car.light.intensity); // the in-car light follows, also from the start
+            Assert.Equal(c[1] == 1 ? 0.5f : 0f, Game.Car.light.intensity); // the in-car light is on at night, also from the start
             if (c[0] == 420) Assert.Equal(sky.daycolorEnd, sky.Day.GetColor("_Tint"));
             if (c[0] == 1140) Assert.Equal(sky.nighcolorEnd, sky.Night.GetColor("_Tint"));
         }

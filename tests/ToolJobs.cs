@@ -28,8 +28,9 @@ public class ToolJobs
         Assert.Equal(new Vector2(30, 0), gest.deltaMove);
         g.Run("mouse up");
         Assert.False(gest.isMove);
-        // The drag turned the car back by its 30 pixels (less the auto turn of at most one frame).
-        Assert.InRange(Turned(car, c0), -30f, -26f);
+        // The drag turned the car back by its 30 pixels, less the auto turn (100 a second) of the
+        // press frame and of the move frame, which the turn reads a frame late.
+        Assert.Equal(-30f + 2 * 100f / 30, Turned(car, c0), 0.01f);
         c0 = car.localEulerAngles.y;
         g.Frames(30);
         Assert.Equal(-100f, Turned(car, c0), 0.01f);
