@@ -2,7 +2,7 @@ using UnityEngine;
 using PreviewLabs;
 
 /// <summary>
-/// Static store of the player's save data. Each value has a PlayerPrefs1 key and a default. The
+/// Static store of the player's save data. Each value has a PlayerPrefs key and a default. The
 /// read methods overwrite the static fields. The set methods write keys but do not flush; flushing
 /// happens only in saveData, saveAllData, clearData, resetOptions and the two setFirst... methods.
 /// </summary>
@@ -101,7 +101,7 @@ public class GameData
 	{
 		// Wipes every key. The four options are then written back from their in-memory values, so
 		// sound, music, control and hand survive a reset.
-		PlayerPrefs1.DeleteAll();
+		PlayerPrefs.DeleteAll();
 
 		// 不能每次清空
 		saveMusic(isMusicing);
@@ -110,10 +110,10 @@ public class GameData
 		saveHand(isRightHand);
 
 		isFirstStartGame = true;
-		PlayerPrefs1.SetInt(FIRST_START_GAME, 1);  // 将是否为第一次进入游戏设置为真
+		PlayerPrefs.SetInt(FIRST_START_GAME, 1);  // 将是否为第一次进入游戏设置为真
 		// Flushed before init so the re-read below sees the first-start flag and the restored
 		// options.
-		PlayerPrefs1.Flush();
+		PlayerPrefs.Flush();
 		// 重新加载数据
 		init();
 	}
@@ -191,7 +191,7 @@ public class GameData
 		for (int i = 0; i < ACHIVEMENT_TYPE_COUNT; i++)
 		{
 			// Stored as 1 or 0. Any other stored value reads as false.
-			achivements[i] = PlayerPrefs1.GetInt(ACHIVEMENT_NAME + i, ACHIVEMENT_DEFAULT_VALUE) == 1;
+			achivements[i] = PlayerPrefs.GetInt(ACHIVEMENT_NAME + i, ACHIVEMENT_DEFAULT_VALUE) == 1;
 		}
 		return achivements;
 	}
@@ -200,7 +200,7 @@ public class GameData
 		// index must be non-negative. Only the upper bound is checked.
 		if (index < ACHIVEMENT_TYPE_COUNT)
 		{
-			return achivements[index] = PlayerPrefs1.GetInt(ACHIVEMENT_NAME + index, ACHIVEMENT_DEFAULT_VALUE) == 1;
+			return achivements[index] = PlayerPrefs.GetInt(ACHIVEMENT_NAME + index, ACHIVEMENT_DEFAULT_VALUE) == 1;
 		}
 		return false;
 	}
@@ -210,7 +210,7 @@ public class GameData
 		for (int i = 0; i < CAR_COUNT; i++)
 		{
 			// The default of 1 means locked, so cars with no stored key start locked.
-			carLocks[i] = PlayerPrefs1.GetInt(CAR_LOCK_NAME + i, CAR_LOCK_DEFAULT_VALUE) == 1;
+			carLocks[i] = PlayerPrefs.GetInt(CAR_LOCK_NAME + i, CAR_LOCK_DEFAULT_VALUE) == 1;
 		}
 		return carLocks;
 	}
@@ -218,64 +218,64 @@ public class GameData
 	{
 		for (int i = 0; i < X_Global.Instance.MapNum; i++)
 		{
-			mapLocks[i] = PlayerPrefs1.GetInt("map_lock" + i, 1) == 1;
+			mapLocks[i] = PlayerPrefs.GetInt("map_lock" + i, 1) == 1;
 		}
 		return mapLocks;
 	}
 	// 读取 游戏操作模式
 	public static bool readControl()
 	{
-		return isControlNovice = PlayerPrefs1.GetInt(CONTROL_NAME, CONTROL_DEFAULT_VALUE) == 1;
+		return isControlNovice = PlayerPrefs.GetInt(CONTROL_NAME, CONTROL_DEFAULT_VALUE) == 1;
 	}
 	// 读取  当前游戏使用中的汽车
 	public static int readCurrentCar()
 	{
-		return currentCar = PlayerPrefs1.GetInt(CURRENT_CAR_NAME, CURRENT_CAR_DEFAULT_VALUE);
+		return currentCar = PlayerPrefs.GetInt(CURRENT_CAR_NAME, CURRENT_CAR_DEFAULT_VALUE);
 	}
 	// 读取  当前游戏使用中的地图
 	public static int readCurrentMap()
 	{
-		return currentMap = PlayerPrefs1.GetInt("current_map", 0);
+		return currentMap = PlayerPrefs.GetInt("current_map", 0);
 	}
 
 	// 读取 是否第一次显示雾
 	public static bool readFirsShowFog()
 	{
-		return isFirstShowFog = PlayerPrefs1.GetInt(FIRST_SHOW_FOG, FIRST_SHOW_FOG_DEFAULT_VALUE) == 1;
+		return isFirstShowFog = PlayerPrefs.GetInt(FIRST_SHOW_FOG, FIRST_SHOW_FOG_DEFAULT_VALUE) == 1;
 	}
 	public static bool readFirstInGame()
 	{
-		return isFirstStartGame = PlayerPrefs1.GetInt(FIRST_START_GAME, FIRST_START_GAME_DEFAULT_VALUE) == 1;
+		return isFirstStartGame = PlayerPrefs.GetInt(FIRST_START_GAME, FIRST_START_GAME_DEFAULT_VALUE) == 1;
 	}
 	public static int readGoldAmounts()
 	{
 		// A save without this key starts with 500 coins. This literal is used, not
 		// GOLD_AMOUNTS_DEFAULT_VALUE.
-		return goldAmounts = PlayerPrefs1.GetInt(GOLD_AMOUNTS_NAME, 500);
+		return goldAmounts = PlayerPrefs.GetInt(GOLD_AMOUNTS_NAME, 500);
 	}
 	public static float readMomenttime()
 	{
-		return Momenttime = PlayerPrefs1.GetFloat("moment_time", 720f);
+		return Momenttime = PlayerPrefs.GetFloat("moment_time", 720f);
 	}
 	public static int readCameraMode()
 	{
-		return CameraMode = PlayerPrefs1.GetInt("camera_mode", 1);
+		return CameraMode = PlayerPrefs.GetInt("camera_mode", 1);
 	}
 	public static bool readHand()
 	{
-		return isRightHand = PlayerPrefs1.GetInt(HAND_NAME, HAND_DEFAULT_VALUE) == 1;
+		return isRightHand = PlayerPrefs.GetInt(HAND_NAME, HAND_DEFAULT_VALUE) == 1;
 	}
 
     public static bool readMusic()
     {
-        return isMusicing = PlayerPrefs1.GetInt(MUSIC_NAME, MUSIC_DEFAULT_VALUE) == 1;
+        return isMusicing = PlayerPrefs.GetInt(MUSIC_NAME, MUSIC_DEFAULT_VALUE) == 1;
     }
     // 读取 持有的道具数量
     public static int[] readOwnedItems()
 	{
 		for (int i = 0; i < ITEM_TYPE_COUNT; i++)
 		{
-			ownedItems[i] = PlayerPrefs1.GetInt(ITEM_NAME + i, ITEM_DEFAULT_VALUE);
+			ownedItems[i] = PlayerPrefs.GetInt(ITEM_NAME + i, ITEM_DEFAULT_VALUE);
 		}
 		return ownedItems;
 	}
@@ -284,17 +284,17 @@ public class GameData
 	{
 		for (int i = 0; i < SCENE_SCORE_COUNT; i++)
 		{
-			scores[i] = PlayerPrefs1.GetInt(SCENE_SCORE_NAME + i, SCENE_SCORE_DEFUALT_VALUE);
+			scores[i] = PlayerPrefs.GetInt(SCENE_SCORE_NAME + i, SCENE_SCORE_DEFUALT_VALUE);
 		}
 		for (int i = 0; i < SCENE_SCORE_COUNT; i++)
 		{
-			carsScore[i] = PlayerPrefs1.GetInt(SCENE_SCORE_CAR_NAME + i, SCENE_SCORE_CAR_DEFUALT_VALUE);
+			carsScore[i] = PlayerPrefs.GetInt(SCENE_SCORE_CAR_NAME + i, SCENE_SCORE_CAR_DEFUALT_VALUE);
 		}
 		return scores;
 	}
 	public static bool readSound()
 	{
-		return isSounding = PlayerPrefs1.GetInt(SOUND_NAME, SOUND_DEFAULT_VALUE) == 1;
+		return isSounding = PlayerPrefs.GetInt(SOUND_NAME, SOUND_DEFAULT_VALUE) == 1;
 	}
 	// 读取 统计数据
 	public static float[] readStatistics()
@@ -303,7 +303,7 @@ public class GameData
 		{
 			// Statistics are stored as ints. saveStatistics truncates, so 3.7 is saved and read
 			// back as 3.
-			statistics[i] = PlayerPrefs1.GetInt(STATISTICS_NAME + i, STATISTICS_DEFAULT_VALUE);
+			statistics[i] = PlayerPrefs.GetInt(STATISTICS_NAME + i, STATISTICS_DEFAULT_VALUE);
 		}
 		return statistics;
 	}
@@ -312,7 +312,7 @@ public class GameData
 	{
 		if (index < STATISTICS_TYPE_COUNT)
 		{
-			return statistics[index] = PlayerPrefs1.GetInt(STATISTICS_NAME + index, STATISTICS_DEFAULT_VALUE);
+			return statistics[index] = PlayerPrefs.GetInt(STATISTICS_NAME + index, STATISTICS_DEFAULT_VALUE);
 		}
 		return STATISTICS_NULL_VALUE;
 	}
@@ -321,7 +321,7 @@ public class GameData
 	public static int readVersion()
 	{
 		// A missing key reads as CURRENT_VERSION, so a fresh save looks current.
-		return version = PlayerPrefs1.GetInt(VERSION_NAME, CURRENT_VERSION);
+		return version = PlayerPrefs.GetInt(VERSION_NAME, CURRENT_VERSION);
 	}
 
 	/// <summary>
@@ -376,11 +376,11 @@ public class GameData
 	/// </summary>
 	public static void resetOptions()
 	{
-        PlayerPrefs1.SetInt(SOUND_NAME, SOUND_DEFAULT_VALUE);    // 背景有声音
-        PlayerPrefs1.SetInt(MUSIC_NAME, MUSIC_DEFAULT_VALUE);    // 背景有有音乐
-        PlayerPrefs1.SetInt(CONTROL_NAME, CONTROL_DEFAULT_VALUE);   // 普通用户
-        PlayerPrefs1.SetInt(HAND_NAME, HAND_DEFAULT_VALUE);    // 右手模式
-        PlayerPrefs1.Flush();
+        PlayerPrefs.SetInt(SOUND_NAME, SOUND_DEFAULT_VALUE);    // 背景有声音
+        PlayerPrefs.SetInt(MUSIC_NAME, MUSIC_DEFAULT_VALUE);    // 背景有有音乐
+        PlayerPrefs.SetInt(CONTROL_NAME, CONTROL_DEFAULT_VALUE);   // 普通用户
+        PlayerPrefs.SetInt(HAND_NAME, HAND_DEFAULT_VALUE);    // 右手模式
+        PlayerPrefs.Flush();
         readMusic();
 		readSound();
 		readControl();
@@ -392,7 +392,7 @@ public class GameData
 	{
 		if (index < ACHIVEMENT_TYPE_COUNT)
 		{
-			PlayerPrefs1.SetInt(ACHIVEMENT_NAME + index, achivements[index] == false ? 0 : 1);
+			PlayerPrefs.SetInt(ACHIVEMENT_NAME + index, achivements[index] == false ? 0 : 1);
 			return true;
 		}
 		return false;
@@ -401,7 +401,7 @@ public class GameData
 	{
 		for (int i = 0; i < ACHIVEMENT_TYPE_COUNT; i++)
 		{
-			PlayerPrefs1.SetInt(ACHIVEMENT_NAME + i, achivements[i] == false ? 0 : 1);
+			PlayerPrefs.SetInt(ACHIVEMENT_NAME + i, achivements[i] == false ? 0 : 1);
 		}
 		return true;
 	}
@@ -425,28 +425,28 @@ public class GameData
 
 		saveMapLocks();
 
-        PlayerPrefs1.Flush();
+        PlayerPrefs.Flush();
     }
 	// 保存 汽车锁定情况
 	public static void saveCarLocks()
 	{
 		for (int i = 0; i < CAR_COUNT; i++)
 		{
-			PlayerPrefs1.SetInt(CAR_LOCK_NAME + i, carLocks[i] == false ? 0 : 1);
+			PlayerPrefs.SetInt(CAR_LOCK_NAME + i, carLocks[i] == false ? 0 : 1);
 		}
 	}
 	public static void saveMapLocks()
 	{
 		for (int i = 0; i < X_Global.Instance.MapNum; i++)
 		{
-			PlayerPrefs1.SetInt("map_lock" + i, mapLocks[i] == false ? 0 : 1);
+			PlayerPrefs.SetInt("map_lock" + i, mapLocks[i] == false ? 0 : 1);
 		}
 	}
 	// 保存 游戏操作
 	public static bool saveControl(bool newControl)
 	{
 		isControlNovice = newControl;
-		PlayerPrefs1.SetInt(CONTROL_NAME, isControlNovice == false ? 0 : 1);
+		PlayerPrefs.SetInt(CONTROL_NAME, isControlNovice == false ? 0 : 1);
 		return isControlNovice;
 	}
 	// 保存 当前使用车型
@@ -454,51 +454,51 @@ public class GameData
 	{
 		
 		currentCar = newCar;
-		PlayerPrefs1.SetInt(CURRENT_CAR_NAME, currentCar);
+		PlayerPrefs.SetInt(CURRENT_CAR_NAME, currentCar);
 		return currentCar;
 	}
 	// 保存 当前使用地图
 	public static int saveCurrentMap(int newMap)
 	{
 		currentMap = newMap;
-		PlayerPrefs1.SetInt("current_map", currentMap);
+		PlayerPrefs.SetInt("current_map", currentMap);
 		return currentMap;
 	}
 	public static void saveData()
 	{
-		PlayerPrefs1.Flush();
+		PlayerPrefs.Flush();
 	}
 	// 保存 金币数量
 	public static int saveGoldAmounts(int newAmounts)
 	{
 		goldAmounts = newAmounts;
-		PlayerPrefs1.SetInt(GOLD_AMOUNTS_NAME, goldAmounts);
+		PlayerPrefs.SetInt(GOLD_AMOUNTS_NAME, goldAmounts);
 		return goldAmounts;
 	}
 	public static float saveMomenttime(float time)
 	{
 		Momenttime = time;
-		PlayerPrefs1.SetFloat("moment_time", time);
+		PlayerPrefs.SetFloat("moment_time", time);
 		return Momenttime;
 	}
 	public static int saveCameramode(int mode)
 	{
 		CameraMode = mode;
-		PlayerPrefs1.SetInt("camera_mode", mode);
+		PlayerPrefs.SetInt("camera_mode", mode);
 		return CameraMode;
 	}
 	// 保存 游戏模式手
 	public static bool saveHand(bool newHand)
 	{
 		isRightHand = newHand;
-		PlayerPrefs1.SetInt(HAND_NAME, isRightHand == false ? 0 : 1);
+		PlayerPrefs.SetInt(HAND_NAME, isRightHand == false ? 0 : 1);
 		return isRightHand;
 	}
     // 保存 背景音乐开启
     public static bool saveMusic(bool newMusic)
     {
         isMusicing = newMusic;
-        PlayerPrefs1.SetInt(MUSIC_NAME, isMusicing == false ? 0 : 1);
+        PlayerPrefs.SetInt(MUSIC_NAME, isMusicing == false ? 0 : 1);
         return isMusicing;
     }
     // 保存 持有的道具数量
@@ -509,7 +509,7 @@ public class GameData
 		ownedItems = newItems;
 		for (int i = 0; i < ITEM_TYPE_COUNT; i++)
 		{
-			PlayerPrefs1.SetInt(ITEM_NAME + i, ownedItems[i]);
+			PlayerPrefs.SetInt(ITEM_NAME + i, ownedItems[i]);
 		}
 		return ownedItems;
 	}
@@ -517,18 +517,18 @@ public class GameData
 	{
 		for (int i = 0; i < SCENE_SCORE_COUNT; i++)
 		{
-			PlayerPrefs1.SetInt(SCENE_SCORE_NAME + i, scores[i]);
+			PlayerPrefs.SetInt(SCENE_SCORE_NAME + i, scores[i]);
 		}
 		for (int i = 0; i < SCENE_SCORE_COUNT; i++)
 		{
-			PlayerPrefs1.SetInt(SCENE_SCORE_CAR_NAME + i, carsScore[i]);
+			PlayerPrefs.SetInt(SCENE_SCORE_CAR_NAME + i, carsScore[i]);
 		}
 	}
 	// 保存 声音开启
 	public static bool saveSound(bool newSound)
 	{
 		isSounding = newSound;
-		PlayerPrefs1.SetInt(SOUND_NAME, isSounding == false ? 0 : 1);
+		PlayerPrefs.SetInt(SOUND_NAME, isSounding == false ? 0 : 1);
 		return isSounding;
 	}
 	// 保存 统计数据矩阵
@@ -536,7 +536,7 @@ public class GameData
 	{
 		for (int i = 0; i < STATISTICS_TYPE_COUNT; i++)
 		{
-			PlayerPrefs1.SetInt(STATISTICS_NAME + i, (int)statistics[i]);
+			PlayerPrefs.SetInt(STATISTICS_NAME + i, (int)statistics[i]);
 		}
 		return true;
 	}
@@ -545,29 +545,29 @@ public class GameData
 	/// </summary>
 	public static bool saveStatistics(int index)
 	{
-		PlayerPrefs1.SetInt(STATISTICS_NAME + index, (int)statistics[index]);
+		PlayerPrefs.SetInt(STATISTICS_NAME + index, (int)statistics[index]);
 		return true;
 	}
 	// 保存 当前游戏的版本号
 	public static void saveVersion(int newVersion)
 	{
 		version = newVersion;
-		PlayerPrefs1.SetInt(VERSION_NAME, version);
+		PlayerPrefs.SetInt(VERSION_NAME, version);
 	}
 
 	// 设置 不再是第一次显示雾
 	public static void setFirsShowFogToFalse()
 	{
 		isFirstShowFog = false;
-		PlayerPrefs1.SetInt(FIRST_SHOW_FOG, 0);
-		PlayerPrefs1.Flush();
+		PlayerPrefs.SetInt(FIRST_SHOW_FOG, 0);
+		PlayerPrefs.Flush();
 	}
 
 	public static void setFirstInGameToFalse()
 	{
 		isFirstStartGame = false;
-		PlayerPrefs1.SetInt(FIRST_START_GAME, 0); // 将是否为第一次进入游戏设置为假
-		PlayerPrefs1.Flush();
+		PlayerPrefs.SetInt(FIRST_START_GAME, 0); // 将是否为第一次进入游戏设置为假
+		PlayerPrefs.Flush();
 	}
 
 	public static void setStatistics(int index, float newStatistics)
@@ -578,12 +578,12 @@ public class GameData
 	public static void unlockCar(int index)
 	{
 		carLocks[index] = false;
-		PlayerPrefs1.SetInt(CAR_LOCK_NAME + index, carLocks[index] == false ? 0 : 1);
+		PlayerPrefs.SetInt(CAR_LOCK_NAME + index, carLocks[index] == false ? 0 : 1);
 	}
 	public static void unlockmap(int index)
 	{
 		mapLocks[index] = false;
-		PlayerPrefs1.SetInt("map_lock" + index, mapLocks[index] == false ? 0 : 1);
+		PlayerPrefs.SetInt("map_lock" + index, mapLocks[index] == false ? 0 : 1);
 	}
 	#endregion
 }

@@ -30,7 +30,7 @@ public sealed class Game : IDisposable
     public void Restart()
     {
         EngineHost.SetPersistentDataPath(Path.Combine(Dir, "elsewhere"));
-        PreviewLabs.PlayerPrefs1.GetInt("", 0);
+        PreviewLabs.PlayerPrefs.GetInt("", 0);
         Start();
     }
 

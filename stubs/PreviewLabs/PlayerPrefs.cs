@@ -8,7 +8,7 @@ using UnityEngine;
 
 namespace PreviewLabs
 {
-    public static class PlayerPrefs1
+    public static class PlayerPrefs
     {
         private static Dictionary<string, object> values = new Dictionary<string, object>();
         private static string loadedPath;
