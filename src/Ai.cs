@@ -320,8 +320,8 @@ public class Ai : MonoBehaviour {
             // place in State_Crash, with Update skipped.
             if (collision.gameObject.tag == "Barrier")
             {
-                GameObject car = Instantiate(particle);
-                car.transform.position = transform.position;
+                GameObject clone = Instantiate(particle);
+                clone.transform.position = transform.position;
                 destory();
             }
         }

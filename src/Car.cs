@@ -585,9 +585,9 @@ public class Car:MonoBehaviour
 			brakelight [i].GetComponent<Renderer> ().material.SetColor ("_Color", Color.white);
 		}
 	}
-	public void slowDown(bool isBrike)
+	public void slowDown(bool isBrake)
 	{
-		if(isBrike)
+		if(isBrake)
 		{
 			setCarState(State_Brake);
 		}
@@ -719,7 +719,7 @@ public class Car:MonoBehaviour
 	
 	/// <summary>
 	/// Averages tilt over four samples. With g.y steady at 0.5, each sample is 32, the sum 128 and
-	/// the average 32, so ater is 0.5: body yaw −10° and wheel −30°. Integer division truncates
+	/// the average 32, so tilt is 0.5: body yaw −10° and wheel −30°. Integer division truncates
 	/// toward zero.
 	/// </summary>
 	public void steering(Vector3 g)
@@ -735,18 +735,18 @@ public class Car:MonoBehaviour
 		gravityQueueIndex = (gravityQueueIndex + 1) % gravityQueueCount;
 		preAllOfGravities = preResult;
 		int avgOfGravities = preResult / (gravityQueueCount);
-		float ater = (float) avgOfGravities / (float) sectionOfGravity;
+		float tilt = (float) avgOfGravities / sectionOfGravity;
 		
-		transform.rotation = Quaternion.Euler(new Vector3(0, -ater * 20, 0));
-		transform.position = new Vector3(transform.position.x + MySmoothDeltaTime.deltaTime * -ater * sensitivity, transform.position.y, transform.position.z);
+		transform.rotation = Quaternion.Euler(new Vector3(0, -tilt * 20, 0));
+		transform.position = new Vector3(transform.position.x + MySmoothDeltaTime.deltaTime * -tilt * sensitivity, transform.position.y, transform.position.z);
 		// Tiny averages snap the wheel straight.
-		if(ater > -0.01f && ater < 0.01f)
+		if(tilt > -0.01f && tilt < 0.01f)
 		{
 			CarSteer.transform.localEulerAngles = new Vector3(0,0,0);
 		}
 		else
 		{
-			CarSteer.transform.localEulerAngles = new Vector3(0,60 * -ater,0);
+			CarSteer.transform.localEulerAngles = new Vector3(0,60 * -tilt,0);
 		}
 	}
 

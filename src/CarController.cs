@@ -14,7 +14,7 @@ public class CarController : MonoBehaviour {
 	
 	private bool isSpeedUp					= false;
 	private bool isSlowdown					= false;
-	private bool isBrike  					= false;
+	private bool isBrake  					= false;
 	private bool isTimeToShift				= false;
 	private bool hasHide					= false;
 	
@@ -36,9 +36,9 @@ public class CarController : MonoBehaviour {
 		
 		// Car prefabs are numbered from 1, hence carIndex + 1. The car is parented under this
 		// controller.
-		GameObject temp = Instantiate(Resources.Load("CarIngame/Theme" + X_Global.Instance.theme + "/car" + (carIndex + 1), typeof(GameObject))) as GameObject;
-		temp.transform.parent = transform;
-		currentCar = temp.GetComponent<Car>();
+		GameObject carObject = Instantiate(Resources.Load("CarIngame/Theme" + X_Global.Instance.theme + "/car" + (carIndex + 1), typeof(GameObject))) as GameObject;
+		carObject.transform.parent = transform;
+		currentCar = carObject.GetComponent<Car>();
 	}
 	
 	public void OnDayNightChanged(bool isDay)
@@ -109,7 +109,7 @@ public class CarController : MonoBehaviour {
 	public  void onPlayEnter()
 	{
 		isSpeedUp			= false;
-		isBrike  			= false;
+		isBrake  			= false;
 		isTimeToShift		= false;
 		isSlowdown			= false;
 		
@@ -254,19 +254,19 @@ public class CarController : MonoBehaviour {
 						if(Input.GetTouch(0).position.x < Screen.width * 0.5f)
 						{
 							isSpeedUp = false;
-							isBrike   = true;
+							isBrake   = true;
 						}
 						else
 						{
 							isSpeedUp = true;
-							isBrike   = false;
+							isBrake   = false;
 						}
 					}
 					else
 					{
 						isSpeedUp	=	false;
 						
-						isBrike		=	false;
+						isBrake		=	false;
 					}
 					// The car's tilt y is fed from −acceleration.x.
 					currentCar.steering(new Vector3(-Input.acceleration.y, -Input.acceleration.x, Input.acceleration.z));
@@ -283,9 +283,9 @@ public class CarController : MonoBehaviour {
 					}
 					else
 					{
-						currentCar.slowDown(isBrike);
+						currentCar.slowDown(isBrake);
 					}
-					currentCar.BrakeChangeLight (isBrike);
+					currentCar.BrakeChangeLight (isBrake);
 				}
 				else
 				{

@@ -173,12 +173,12 @@ public class RoadController : MonoBehaviour
                 {
                     // The int overload of Random.Range excludes its upper bound, so this yields 0
                     // to 5.
-                    int num = UnityEngine.Random.Range(0, 6);
-                    this.goldCreater.createGold(num, new Vector3(0.0f, 0.0f, 125.0f + X_Global.Instance.ExtraDistance));
+                    int kind = UnityEngine.Random.Range(0, 6);
+                    this.goldCreater.createGold(kind, new Vector3(0.0f, 0.0f, 125.0f + X_Global.Instance.ExtraDistance));
                     if (RoadController.isInTunnel)
                     {
-                        int num2 = UnityEngine.Random.Range(0, 6);
-                        this.goldCreater.createGold(num2, new Vector3(0.0f, 0.0f, 225.0f + X_Global.Instance.ExtraDistance));
+                        int secondKind = UnityEngine.Random.Range(0, 6);
+                        this.goldCreater.createGold(secondKind, new Vector3(0.0f, 0.0f, 225.0f + X_Global.Instance.ExtraDistance));
                     }
                     if (MathUtil.isProbabilityTrue(this.magnetProbability))
                     {
@@ -193,17 +193,17 @@ public class RoadController : MonoBehaviour
                 this.hasShowRoadEx = true;
                 if (MathUtil.isProbabilityTrue(RoadController.roadExProbability))
                 {
-                    int num = UnityEngine.Random.Range(0, this.roadexList.Length);
+                    int roadExIndex = UnityEngine.Random.Range(0, this.roadexList.Length);
                     // Entry 2 is only shown when aiCtrl.isCanCreateBlock() allows it. Otherwise
                     // entry 0 or 1 is shown instead, so the list needs at least two entries.
-                    if (num != 2 || this.gameCtrl.aiCtrl.isCanCreateBlock())
+                    if (roadExIndex != 2 || this.gameCtrl.aiCtrl.isCanCreateBlock())
                     {
-                        this.roadexList[num].show(new Vector3(0.0f, 0.0f, RoadController.roadExShowDistance + X_Global.Instance.ExtraDistance));
+                        this.roadexList[roadExIndex].show(new Vector3(0.0f, 0.0f, RoadController.roadExShowDistance + X_Global.Instance.ExtraDistance));
                     }
                     else
                     {
-                        num = UnityEngine.Random.Range(0, 2);
-                        this.roadexList[num].show(new Vector3(0.0f, 0.0f, RoadController.roadExShowDistance + X_Global.Instance.ExtraDistance));
+                        roadExIndex = UnityEngine.Random.Range(0, 2);
+                        this.roadexList[roadExIndex].show(new Vector3(0.0f, 0.0f, RoadController.roadExShowDistance + X_Global.Instance.ExtraDistance));
                     }
                 }
             }

@@ -31,11 +31,11 @@ public class Tunnel : Road
         this.showTunnelBack(this.roadParts[(this.firstPartIndex + this.roadParts.Length - 1) % this.roadParts.Length].transform);
     }
 
-    private void hideOther(GameObject[] objectList, GameObject oj)
+    private void hideOther(GameObject[] objectList, GameObject shownObject)
     {
         for (int i = 0; i < objectList.Length; ++i)
         {
-            if (objectList[i] == oj)
+            if (objectList[i] == shownObject)
             {
                 objectList[i].SetActive(true);
             }

@@ -44,9 +44,9 @@ public class Tutorial : MonoBehaviour
     const int state_score_3 = 3;
     const int state_item_4 = 4;
     /// <summary>
-    /// State 5 shows the brake tip; the tutorial actually ends at state 7.
+    /// The tutorial ends at state 7.
     /// </summary>
-    const int state_tutotialOver = 5;
+    const int state_brake_5 = 5;
 
     public int currentState = state_steering_1;
 
@@ -89,7 +89,7 @@ public class Tutorial : MonoBehaviour
             case state_item_4:
                 tutorial_4_item.GetComponent<TweenAlpha>().PlayForward();
                 break;
-            case state_tutotialOver:
+            case state_brake_5:
                 tutorial_5_brake.GetComponent<TweenAlpha>().PlayForward();
                 break;
             case 6:
@@ -316,10 +316,10 @@ public class Tutorial : MonoBehaviour
                 }
                 if (this.hasPlayItemExit == true && this.tutorial_4_item.GetComponent<TweenAlpha>().enabled == false)
                 {
-                    this.setState(state_tutotialOver);
+                    this.setState(state_brake_5);
                 }
                 break;
-            case state_tutotialOver:
+            case state_brake_5:
                 // The brake and accelerate tips wait for the matching touch or key.
                 if (this.hasPlayBrakeEnter == false && this.tutorial_5_brake.GetComponent<TweenAlpha>().enabled == false && this.isUserBrake())
                 {

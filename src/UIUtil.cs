@@ -12,30 +12,30 @@ public class UIUtil{
 	private static
 		string addCommaToString(string source)
 	{
-		string result = string.Empty;
+		string reversed = string.Empty;
 		int cnt = source.Length - 1;
-		int tmp = 0;
+		int digitsInGroup = 0;
 		while(cnt>=0)
 		{
-			tmp++;
-			result += source[cnt];
+			digitsInGroup++;
+			reversed += source[cnt];
 			
-			if(tmp == 3)
+			if(digitsInGroup == 3)
 			{
-				tmp = 0;
+				digitsInGroup = 0;
 				if(cnt-1>=0){
 					if( source[cnt-1]!='+')
-						result += ',';
+						reversed += ',';
 				}
 			}
 			cnt--;
 		}
-		string result1 = string.Empty;
-		for(int i=result.Length - 1;i>=0;i--)
+		string result = string.Empty;
+		for(int i=reversed.Length - 1;i>=0;i--)
 		{
-			result1 += result[i];
+			result += reversed[i];
 		}
-		return result1;
+		return result;
 	}
 
 	/// <summary>

@@ -57,13 +57,10 @@ public class X_Global : MonoBehaviour {
     /// </summary>
     public static string TimeTranslate(float time)
     {
-        string times = null;
-
-        int temp= (int)time;
-        int hour = temp / 60;
-        int minute = temp % 60;
-        times = string.Format("{0:00}:{1:00}", hour, minute);
-        return times;
+        int minutes = (int)time;
+        int hour = minutes / 60;
+        int minute = minutes % 60;
+        return string.Format("{0:00}:{1:00}", hour, minute);
     }
     /// <summary>
     /// Wall-clock minutes since midnight, seconds dropped, 0 to 1439.
@@ -71,8 +68,6 @@ public class X_Global : MonoBehaviour {
     public static float GetCurrentTime()
     {
         System.DateTime now = System.DateTime.Now;
-        int fff = now.Hour*60 + now.Minute;
-
-        return fff;
+        return now.Hour*60 + now.Minute;
     }
 }
