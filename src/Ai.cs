@@ -693,7 +693,7 @@ public class Ai : MonoBehaviour {
             }
 
             //Idle状态下，检查自身是否已经走有效
-            if (transform.position.z < -10 - GetComponent<Renderer>().bounds.size.z || transform.position.z > 80 + X_Global.Instance.ExtraDistance)
+            if (transform.position.z < RoadController.bottom - GetComponent<Renderer>().bounds.size.z || transform.position.z > 80 + X_Global.Instance.ExtraDistance)
             {
                 // Pooled once more than 10 plus its length behind, or beyond 80 + ExtraDistance,
                 // which is 170 with the default.

@@ -29,7 +29,7 @@ public class DecelerateRoad : AccelerateRoad
 			}
 			
 			// Hidden once its far end, centre plus half length, is behind z = −10.
-			if(transform.position.z + 0.5F * length < -10)
+			if(transform.position.z + 0.5F * length < RoadController.bottom)
 			{
 				hide();
 			}

@@ -146,7 +146,7 @@ public class Gold : MonoBehaviour
 		{
 			base.transform.position += new Vector3(0, 0, -CarController.carSpeed) * MySmoothDeltaTime.deltaTime;
 			// A coin past z -10 is recycled without counting.
-			if (base.transform.position.z < -10f)
+			if (base.transform.position.z < RoadController.bottom)
 			{
 				destory(false);
 			}
@@ -173,7 +173,7 @@ public class Gold : MonoBehaviour
 			}
 		}
 		// Coins rotate only once z is below 42.
-		if (base.transform.position.z < 42)
+		if (base.transform.position.z < RoadController.top)
 		{
 			base.transform.RotateAroundLocal(Vector3.up, MySmoothDeltaTime.deltaTime * rotateSpeed);
 		}
