@@ -200,7 +200,7 @@ public class Car:MonoBehaviour
 			originBlood			= blood;
 			
 			isInit				= true;
-			CarBoxColliderWidth = GetComponent<BoxCollider>().size.x - 0.0f;
+			CarBoxColliderWidth = GetComponent<BoxCollider>().size.x;
 
 		}
 	}
@@ -462,7 +462,7 @@ public class Car:MonoBehaviour
 		// init must run first so originBlood exists before blood is restored from it.
 		init();
 		
-		transform.position 				= 		Vector3.zero + new Vector3(0, 0, z_offset);
+		transform.position 				= 		new Vector3(0, 0, z_offset);
 		transform.rotation 				= 		Quaternion.identity;
 		GetComponent<Rigidbody>().useGravity		= 		false;
 		GetComponent<Rigidbody>().velocity = Vector3.zero;

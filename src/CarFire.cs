@@ -27,7 +27,7 @@ public class CarFire : MonoBehaviour {
 		}
 		else
 		{
-			timeRunFlag		-= UnityEngine.Time.deltaTime;
+			timeRunFlag		-= Time.deltaTime;
 		}
 	}
 	

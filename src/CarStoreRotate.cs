@@ -10,6 +10,6 @@ public class CarStoreRotate : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		// Spins 50° per second around up, independent of frame rate.
-		transform.Rotate (UnityEngine.Vector3.up,UnityEngine.Time.deltaTime*50);
+		transform.Rotate (Vector3.up,Time.deltaTime*50);
 	}
 }

@@ -8,7 +8,7 @@ public class EmptyScene : MonoBehaviour {
 	// Use this for initialization	
 	void Start () {
 		// Frees unused assets of the previous scene before the next one loads.
-		UnityEngine.Resources.UnloadUnusedAssets ();
+		Resources.UnloadUnusedAssets ();
 		System.GC.Collect ();
 		LoadNextLevel ();
 		PlatformListener.onTicked += Ticked;
@@ -31,13 +31,13 @@ public class EmptyScene : MonoBehaviour {
 		isLoading = true;
 		if (GameController.currentLevel == 0)
 		{
-			UnityEngine.Debug.Log("++++ Do Load Level 1");
-			UnityEngine.Application.LoadLevelAsync (1);
+			Debug.Log("++++ Do Load Level 1");
+			Application.LoadLevelAsync (1);
 		}
 		else
 		{
-			UnityEngine.Debug.Log("++++ Do Load Level 0");
-			UnityEngine.Application.LoadLevelAsync (0);
+			Debug.Log("++++ Do Load Level 0");
+			Application.LoadLevelAsync (0);
 		}
 		
 	}

@@ -54,7 +54,7 @@ public class RoadController : MonoBehaviour
         this.roadObjects = new GameObject[1];
         // Only the map chosen in GameData.currentMap is instantiated, so after Awake roadObjects
         // holds one entry and every road index resolves to it.
-        GameObject mapObject = UnityEngine.Object.Instantiate<GameObject>(this.MapTemplateList[this.MapIndex]);
+        GameObject mapObject = UnityEngine.Object.Instantiate(this.MapTemplateList[this.MapIndex]);
         mapObject.transform.parent = this.transform;
         this.roadObjects[0] = mapObject;
     }

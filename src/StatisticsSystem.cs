@@ -24,11 +24,11 @@ public class StatisticsSystem
 
     public static void onUseItem(GameProp.Type itemType)
     {
-        if (itemType == (GameProp.Type.Hide))
+        if (itemType == GameProp.Type.Hide)
         {
             ++GameData.statistics[2];
         }
-        else if (itemType == (GameProp.Type.DriveFog))
+        else if (itemType == GameProp.Type.DriveFog)
         {
             ++GameData.statistics[3];
         }

@@ -8,7 +8,7 @@ using UnityEngine;
 /// </summary>
 public class UIAchievements : UIBase
 {
-    public UnityEngine.GameObject btBack;
+    public GameObject btBack;
     private bool isInit;
     public UIAchievementsItem itemTemplate;
     public UIAchievementsItem[] listItems;
@@ -18,7 +18,7 @@ public class UIAchievements : UIBase
 
     private void Awake()
     {
-        this.AddBtnDelegateEvent(this.btBack, new UIEventListener.VoidDelegate(this.Event_Click));
+        this.AddBtnDelegateEvent(this.btBack, this.Event_Click);
     }
 
     private void createItems()
@@ -28,7 +28,7 @@ public class UIAchievements : UIBase
         // with achievementsContents[i]. Only the order of children under the grid is reversed.
         for (int i = AchievementsSystem.achievementsContents.Length - 1; i >= 0; i--)
         {
-            UIAchievementsItem item = UnityEngine.Object.Instantiate<UIAchievementsItem>(this.itemTemplate);
+            UIAchievementsItem item = UnityEngine.Object.Instantiate(this.itemTemplate);
             item.Name.text = AchievementsSystem.achievementsContents[i].name;
             item.Describe.text = AchievementsSystem.achievementsContents[i].describe;
             item.Bonus.text = AchievementsSystem.achievementsContents[i].bonus.ToString();
@@ -90,7 +90,7 @@ public class UIAchievements : UIBase
         }
     }
 
-    public void Event_Click(UnityEngine.GameObject btn)
+    public void Event_Click(GameObject btn)
     {
         AudioController.playSound(AudioName.ButtonPress);
         if (btn == this.btBack)

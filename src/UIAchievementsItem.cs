@@ -6,8 +6,8 @@ using UnityEngine;
 /// </summary>
 public class UIAchievementsItem : MonoBehaviour
 {
-    public UnityEngine.GameObject background_UnSuccess;
-    public UnityEngine.GameObject background_Success;
+    public GameObject background_UnSuccess;
+    public GameObject background_Success;
     public UILabel Bonus;
     public UILabel Describe;
     public UILabel Name;
