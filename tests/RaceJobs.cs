@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 7-18: the race, its world, and what it leaves in the saved data.</summary>
+/// <summary>The race, its world, and what it leaves in the saved data.</summary>
 public class RaceJobs
 {
     const string Played = "first_in_game 0";
@@ -11,7 +11,7 @@ public class RaceJobs
     static GameState.State State { get { return GameState.state; } }
 
     [Fact]
-    public void J07_DrivesReadyGoThrottleCoastBrakeSteerGearsAndNeedle()
+    public void DrivesReadyGoThrottleCoastBrakeSteerGearsAndNeedle()
     {
         using var g = new Game(Played);
         g.Race(true, false);
@@ -55,7 +55,7 @@ public class RaceJobs
     }
 
     [Fact]
-    public void J08_RoadTunnelSectionsAndRoadBlock()
+    public void RoadTunnelSectionsAndRoadBlock()
     {
         using var g = new Game(Played);
         g.Race(true);
@@ -106,7 +106,7 @@ public class RaceJobs
     }
 
     [Fact]
-    public void J09_TrafficSpawnsChangesLanesSlowsAndScoresPassedCars()
+    public void TrafficSpawnsChangesLanesSlowsAndScoresPassedCars()
     {
         using var g = new Game(Played);
         g.Race();
@@ -136,7 +136,7 @@ public class RaceJobs
     }
 
     [Fact]
-    public void J10_CoinsAndTheMagnet()
+    public void CoinsAndTheMagnet()
     {
         using var g = new Game(Played);
         g.Race(true);
@@ -158,7 +158,7 @@ public class RaceJobs
     }
 
     [Fact]
-    public void J11_PropsInARace()
+    public void PropsInARace()
     {
         using var g = new Game(Played);
         g.Race(true);
@@ -187,7 +187,7 @@ public class RaceJobs
     }
 
     [Fact]
-    public void J12_CrashRecoverAndGameOver()
+    public void CrashRecoverAndGameOver()
     {
         using var g = new Game(Played, "achivments_0 1", "current_car 3", "car_lock_3 0", "gold_amounts 100", "item_1 1", "score_0 5", "score_1 1");
         g.Race();
@@ -215,7 +215,7 @@ public class RaceJobs
     }
 
     [Fact]
-    public void J13_PauseStopsTheRaceAndResumes()
+    public void PauseStopsTheRaceAndResumes()
     {
         using var g = new Game(Played);
         g.Race(true, false);
@@ -245,7 +245,7 @@ public class RaceJobs
     }
 
     [Fact]
-    public void J14_TutorialOnTheFirstStart()
+    public void TutorialOnTheFirstStart()
     {
         using var g = new Game();
         g.Race(true, false);
@@ -270,7 +270,7 @@ public class RaceJobs
     }
 
     [Fact]
-    public void J15_DayTurnsToNightWithRaceTime()
+    public void DayTurnsToNightWithRaceTime()
     {
         using var g = new Game(Played, "moment_time 1136.0");
         g.Race(true, false);
@@ -288,7 +288,7 @@ public class RaceJobs
     }
 
     [Fact]
-    public void J16_StatisticsCountAndAchievementsPayOut()
+    public void StatisticsCountAndAchievementsPayOut()
     {
         using var g = new Game(Played, "statistics_0 49990", "gold_amounts 0");
         g.Race(true);
@@ -308,7 +308,7 @@ public class RaceJobs
     }
 
     [Fact]
-    public void J17_SaveDataSurvivesARestart()
+    public void SaveDataSurvivesARestart()
     {
         using var g = new Game(Played, "achivments_0 1", "gold_amounts 600", "statistics_0 100");
         g.Run("click btStore", "click btItems", "click btBuyFog", "click btCars", "click btBack");
@@ -332,7 +332,7 @@ public class RaceJobs
     }
 
     [Fact]
-    public void J18_TransitSceneAlternatesTheMainLevels()
+    public void TransitSceneAlternatesTheMainLevels()
     {
         using var g = new Game(Played, "achivments_0 1");
         X_Global global = X_Global.Instance;

@@ -1,13 +1,13 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 1-6: start-up, the store and its windows, the achievements screen.</summary>
+/// <summary>Start-up, the store and its windows, the achievements screen.</summary>
 public class StoreJobs
 {
     const string Played = "first_in_game 0";
 
     [Fact]
-    public void J01_StartsToTheMainMenuWithSavedData()
+    public void StartsToTheMainMenuWithSavedData()
     {
         using var g = new Game(Played, "gold_amounts 1234", "current_car 2", "car_lock_2 0", "current_map 1", "map_lock1 0");
         string s = g.Screen();
@@ -21,7 +21,7 @@ public class StoreJobs
     }
 
     [Fact]
-    public void J02_StoreBrowsesBuysAndSelectsCars()
+    public void StoreBrowsesBuysAndSelectsCars()
     {
         using var g = new Game(Played, "gold_amounts 3000");
         g.Run("click btStore");
@@ -52,7 +52,7 @@ public class StoreJobs
     }
 
     [Fact]
-    public void J03_StoreBuysItemsThatTheRaceThenHolds()
+    public void StoreBuysItemsThatTheRaceThenHolds()
     {
         using var g = new Game(Played, "achivments_0 1", "gold_amounts 1500");
         g.Run("click btStore", "click btItems");
@@ -76,7 +76,7 @@ public class StoreJobs
     }
 
     [Fact]
-    public void J04_StoreBuysMapsAndPlaysThroughTheTransitIntoARace()
+    public void StoreBuysMapsAndPlaysThroughTheTransitIntoARace()
     {
         using var g = new Game(Played, "gold_amounts 10000");
         g.Run("click btPlay");
@@ -108,7 +108,7 @@ public class StoreJobs
     }
 
     [Fact]
-    public void J05_MoreCoinsWindowOpensOverTheStoreAndClosesBack()
+    public void MoreCoinsWindowOpensOverTheStoreAndClosesBack()
     {
         using var g = new Game(Played);
         g.Run("click btStore", "click btMoreCoins");
@@ -132,7 +132,7 @@ public class StoreJobs
     }
 
     [Fact]
-    public void J06_AchievementsScreenShowsDoneAndProgress()
+    public void AchievementsScreenShowsDoneAndProgress()
     {
         using var g = new Game(Played, "achivments_1 1", "statistics_0 12345");
         g.Run("click btAchievements");

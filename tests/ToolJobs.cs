@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 19-23: the car show, effects, debug toggles, editor tools and number textures.</summary>
+/// <summary>The car show, effects, debug toggles, editor tools and number textures.</summary>
 public class ToolJobs
 {
     const string Played = "first_in_game 0";
@@ -12,7 +12,7 @@ public class ToolJobs
     static float Turned(Transform t, float from) { float d = (t.localEulerAngles.y - from) % 360; return d > 180 ? d - 360 : d < -180 ? d + 360 : d; }
 
     [Fact]
-    public void J19_CarShowTurnsAndFollowsADrag()
+    public void CarShowTurnsAndFollowsADrag()
     {
         using var g = new Game(Played);
         g.Run("click btStore");
@@ -40,7 +40,7 @@ public class ToolJobs
     }
 
     [Fact]
-    public void J20_EffectsScrollFlipAndScale()
+    public void EffectsScrollFlipAndScale()
     {
         using var g = new Game(Played);
         Material road = Game.Ctrl.roadCtrl.roadObjects[0].GetComponent<Road>().roadParts[0].transform.FindChild("surface").GetComponent<Renderer>().material;
@@ -77,7 +77,7 @@ public class ToolJobs
     }
 
     [Fact]
-    public void J21_DebugTogglesSwitchSceneParts()
+    public void DebugTogglesSwitchSceneParts()
     {
         using var g = new Game(Played);
         g.Run("click Click_camera");
@@ -104,7 +104,7 @@ public class ToolJobs
     }
 
     [Fact]
-    public void J22_AtlasToolWritesAPngAndMeasureToolRuns()
+    public void AtlasToolWritesAPngAndMeasureToolRuns()
     {
         using var g = new Game(Played);
         g.Run("click btAtlasTool", "click btMeasureTool");
@@ -126,7 +126,7 @@ public class ToolJobs
     }
 
     [Fact]
-    public void J23_NumbersBecomeTextures()
+    public void NumbersBecomeTextures()
     {
         using var g = new Game(Played);
         Texture[] digits = Enumerable.Range(0, 13).Select(i => (Texture)new Texture2D(8, 8)).ToArray();
