@@ -114,7 +114,6 @@ namespace UnityEngine
         public static void SetScreen(int width, int height) { Screen.width = width; Screen.height = height; }
         public static void SetPersistentDataPath(string path) { Application.persistent = path; }
 
-        // Additions to the skeleton.
         /// Where Application.dataPath points (default: a folder under the temp dir).
         public static void SetDataPath(string path) { Application.data = path; }
         /// Where Debug.Log and friends write (standard error by default; TextWriter.Null to silence).
